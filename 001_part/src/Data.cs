@@ -1,0 +1,174 @@
+using System.ComponentModel;
+using System;
+using System.IO;
+using System.Windows.Forms;
+/*すきごせproject、すきごせon対応条件
+ * NSI：俺の彼女と幼なじみが修羅場すぎる限定
+ *92NSI：NSIプラス
+ **/
+namespace すきごせ
+{
+	public class SukigoseProject
+	{
+		public string[] texts;
+		public int[] values;
+		public ListBox acs;
+		public ListBox order;
+		public string type;
+		public SukigoseProject(string[] par1,ListBox l,string par,int[] par2,ListBox par3){
+			this.texts=par1;this.values=par2;acs=l;type=par;order=par3;
+		
+		}
+		/// <summary>
+		/// Layout: marker, the texts with no count, the accessory count and names, each value as
+		/// one byte, the order names, the type, then a closing string. FromFile must read back in
+		/// this same order.
+		/// </summary>
+		public void Serializable(string par1)
+		{
+			BinaryWriter bw=new BinaryWriter(new FileStream(par1, FileMode.Create));
+			bw.Write("/^CHIWA");
+			for(int i=0;i<texts.Length;i++)
+			{
+				bw.Write(texts[i] );
+			}
+			bw.Write(acs.Items.Count );
+			for(int i=0;i<acs.Items.Count ;i++)
+			{
+				bw.Write(acs.Items[i].ToString() );
+			}
+			for(int i=0;i<values.Length;i++)
+			{
+				// Only the low byte is kept, so 300 is stored as 44 and 256 as 0.
+				bw.Write((byte)values[i] );
+			}
+			for(int i=0;i<order.Items .Count ;i++)
+			{
+				bw.Write(order.Items[i].ToString() );
+			}
+			bw.Write(type);
+			bw.Write("俺の彼女と幼なじみが修羅場すぎる");
+			bw.Close();
+		}
+		/// <summary>
+		/// par2 and par3 are the text and value counts. The file does not store them, so they must
+		/// match the counts used when saving.
+		/// </summary>
+		public static SukigoseProject FromFile(string par1,int par2,int par3)
+		{
+			BinaryReader br=new BinaryReader( new FileStream(par1, FileMode.Open));
+			string par=br.ReadString();
+			Console.WriteLine(par);
+			// An unknown marker closes the stream before throwing.
+			if(!par.Equals ("NSI")&&!par.Equals ("92NSI2")&&!par.Equals ("/^CHIWA"))
+			{
+				br.Close();
+				throw new FormatException();
+			}
+			if(par.Equals ("/^CHIWA"))
+			{
+				string[] texts=new string[par2];
+				for(int i=0;i<par2;i++)
+				{
+					texts[i]=br.ReadString ();
+				}
+				int acsl=br.ReadInt32 ();
+				string[] acsname=new string[acsl];
+				for(int i=0;i<acsl;i++)
+				{
+					acsname[i]=br.ReadString ();
+				}
+				int[] values=new int[par3];
+				for(int i=0;i<values.Length ;i++)
+				{
+					values[i]=br.ReadByte ();
+				}
+				// Exactly six order entries are read, however many the file holds.
+				string[] order1=new string[6];
+				for(int i=0;i<6;i++)
+				{
+					order1[i]=br.ReadString ();
+				}
+				string type=br.ReadString ();
+				ListBox acs=new ListBox();
+				acs.Items.AddRange (acsname);
+				ListBox order=new ListBox();
+				order.Items.AddRange (order1);
+				br.Close ();
+				return new SukigoseProject(texts,acs,type,values,order
+				                           );
+			}
+			if(par.Equals ("/^92NSI2"))
+			{
+				string[] texts=new string[par2];
+				for(int i=0;i<par2;i++)
+				{
+					texts[i]=br.ReadString ();
+				}
+				int acsl=br.ReadInt32 ();
+				string[] acsname=new string[acsl];
+				for(int i=0;i<acsl;i++)
+				{
+					acsname[i]=br.ReadString ();
+				}
+				int[] values=new int[par3];
+				for(int i=0;i<values.Length ;i++)
+				{
+					values[i]=br.ReadByte ();
+				}
+				// This flag is read only to move past it. Older formats have no order, so order
+				// comes back null.
+				br.ReadBoolean ();//背景
+				ListBox acs=new ListBox();
+				acs.Items.AddRange (acsname);
+				br.Close ();
+				return new SukigoseProject(texts,acs,"Default",values,null);
+			}
+			if(par.Equals ("NSI"))
+			{
+				string[] texts=new string[par2];
+				for(int i=0;i<par2;i++)
+				{
+					// Every ".png" in the name is removed, not just a trailing one.
+					texts[i]=br.ReadString ().Replace (".png","" );
+				}
+				int acsl=br.ReadInt32 ();
+				string[] acsname=new string[acsl];
+				for(int i=0;i<acsl;i++)
+				{
+					acsname[i]=br.ReadString ().Replace (".png","");
+
+				}
+				int[] values=new int[par3];
+				for(int i=0;i<values.Length ;i++)
+				{
+					values[i]=br.ReadByte ();
+				}
+				br.ReadBoolean ();//背景
+				ListBox acs=new ListBox();
+				acs.Items.AddRange (acsname);
+				br.Close ();
+				return new SukigoseProject(texts,acs,"Default",values,null);
+			}
+			throw new FormatException();
+		}
+	}
+	public class Optiones
+	{
+		private bool shadow;private bool grid;
+		/// <summary>
+		/// These attributes set how the property grid shows the option, and false is its reset
+		/// value.
+		/// </summary>
+		[Description("プレビューするときに、陰影を表示します"),Category("プレビュー"),DefaultValue(false)]
+		public bool ShowShadow{
+			get{return shadow;}
+			set{this.shadow=value;}
+		}
+		[Description("プレビューするときに、グリッドを表示します"),Category("プレビュー"),DefaultValue(false)]
+		public bool ShowGrid{
+			get{return grid;}
+			set{this.grid=value;}
+		}
+	}
+}
