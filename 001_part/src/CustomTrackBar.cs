@@ -11,7 +11,7 @@ namespace すきごせ
             this.ResizeRedraw = true;
         }
 
-        protected override void OnPaint(PaintEventArgs e)
+        protected override void OnPaintBackground(PaintEventArgs e)
         {
             // Whites out the background before the base paints the slider.
             e.Graphics.FillRectangle(Brushes.White, e.ClipRectangle);
@@ -21,7 +21,7 @@ namespace すきごせ
             {
                 e.Graphics.FillRectangle(Brushes.Beige, e.ClipRectangle);
             }
-            base.OnPaint(e);
+            base.OnPaintBackground(e);
         }
     }
 }

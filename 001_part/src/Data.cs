@@ -98,7 +98,7 @@ namespace すきごせ
 				return new SukigoseProject(texts,acs,type,values,order
 				                           );
 			}
-			if(par.Equals ("/^92NSI2"))
+			if(par.Equals ("92NSI2"))
 			{
 				string[] texts=new string[par2];
 				for(int i=0;i<par2;i++)

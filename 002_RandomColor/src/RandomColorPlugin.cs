@@ -30,14 +30,14 @@ namespace RandomColor
             // enum's zero value.
             SukigoseColor[] colors=new SukigoseColor[] { 
                 default(SukigoseColor),
-                SukigoseColor.Co1,
-                SukigoseColor.Co2,
-                SukigoseColor.Co3,
-                SukigoseColor.Co4,
-                SukigoseColor.Co5,
-                SukigoseColor.Co6,
-                SukigoseColor.Co7,
-                SukigoseColor.Co8 };
+                SukigoseColor.EyeG,
+                SukigoseColor.EyeB,
+                SukigoseColor.HairR,
+                SukigoseColor.HairG,
+                SukigoseColor.HairB,
+                SukigoseColor.ClothR,
+                SukigoseColor.ClothG,
+                SukigoseColor.ClothB };
             foreach (var item in colors)
             {
                 // Random.Next(50) excludes its upper bound, so each slot gets 0 to 49.
