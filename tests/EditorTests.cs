@@ -32,6 +32,42 @@ public class EditorTests
         }
     }
 
+    [Fact]
+    public void PreviewShowsTheSkinsFrontsWithTheLeftArmMirrored()
+    {
+        using (Bitmap bitmap = new Bitmap(64, 32))
+        {
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.FillRectangle(Brushes.Red, 8, 8, 4, 8);
+                g.FillRectangle(Brushes.Lime, 12, 8, 4, 8);
+                g.FillRectangle(Brushes.Blue, 44, 20, 2, 12);
+                g.FillRectangle(Brushes.Yellow, 46, 20, 2, 12);
+            }
+            bitmap.Save(Path.Combine(Dir, "parts", "Skin", "t_front.png"));
+        }
+        MainForm form = new MainForm();
+        Layer(form, SukigoseGraphics.Skin).Text = "t_front";
+        form.Show();
+        for (int i = 0; i < 50; i++)
+        {
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
+        Control preview = form.Controls.OfType<Tao.Platform.Windows.SimpleOpenGlControl>().Single();
+        Bitmap shot = new Bitmap(preview.Width, preview.Height);
+        using (Graphics g = Graphics.FromImage(shot)) g.CopyFromScreen(preview.PointToScreen(Point.Empty), Point.Empty, preview.Size);
+        form.Close();
+        // The biped stands upright, facing us, 300/44 pixels a unit, its y = 8 at the middle.
+        Func<double, double, int> at = (x, y) => shot.GetPixel(170 + (int)(x * 300 / 44), 150 + (int)((y - 8) * 300 / 44)).ToArgb();
+        Assert.Equal(Color.Red.ToArgb(), at(-2, -4));
+        Assert.Equal(Color.Lime.ToArgb(), at(2, -4));
+        Assert.Equal(Color.Blue.ToArgb(), at(-7, 6));
+        Assert.Equal(Color.Yellow.ToArgb(), at(-5, 6));
+        Assert.Equal(Color.Yellow.ToArgb(), at(5, 6));
+        Assert.Equal(Color.Blue.ToArgb(), at(7, 6));
+    }
+
     static ComboBox Layer(Sukigose host, SukigoseGraphics layer)
     {
         Control control = null;

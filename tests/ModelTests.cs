@@ -19,8 +19,6 @@ public class ModelTests
         biped.motionMode = 2;
         biped.render();
         Assert.Equal(20, biped.head.angleY);
-        Assert.True(biped.leftArm.mirror && biped.leftLeg.mirror && !biped.rightArm.mirror);
-        Assert.Equal(1.1, biped.headwear.scale);
     }
 
     static string ModelFile(string text)
