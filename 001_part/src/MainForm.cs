@@ -214,9 +214,12 @@ namespace すきごせ
                 foreach (object item in accessoryList.Items)
                 {
                     Bitmap part = LoadPart("Accessories", item.ToString());
-                    if (part != null) g.DrawImage(part, new Rectangle(Point.Empty, part.Size));
+                    if (part == null) continue;
+                    g.DrawImage(part, new Rectangle(Point.Empty, part.Size));
+                    part.Dispose();
                 }
             }
+            if (skin != null) skin.Dispose();
             skin = bitmap;
             textureChanged = true;
         }
