@@ -22,12 +22,13 @@ namespace すきごせ
             // 16x16 and centred; on a 40-wide button it starts at x = 12.
             this.Text = "";
             base.OnPaint(pevent);
-            pevent.Graphics.FillRectangle(new SolidBrush(mainColor), new Rectangle(this.Width / 2 - 8, this.Height / 2 - 8, 16, 16));
+            using SolidBrush brush = new SolidBrush(mainColor);
+            pevent.Graphics.FillRectangle(brush, new Rectangle(this.Width / 2 - 8, this.Height / 2 - 8, 16, 16));
         }
 
         protected override void OnClick(EventArgs e)
         {
-            ColorDialog cdlg = new ColorDialog();
+            using ColorDialog cdlg = new ColorDialog();
             cdlg.FullOpen = false;
             cdlg.AnyColor = false;
             cdlg.Color = mainColor;

@@ -35,7 +35,7 @@ namespace すきごせ
 		       {
 		           backgroundColorStart = Color.FromArgb(240,244,249);
 		           backgroundColorEnd = Color.FromArgb(224,234,249);
-		           borderColor = new Pen(Color.FromArgb(126,180,234));
+		           borderColor.Color = Color.FromArgb(126,180,234);
 		       }
 		       // Pressed is checked after hover so its colours win when both flags are set, as
 		       // while the button is held under the pointer.
@@ -43,7 +43,7 @@ namespace すきごせ
 		       {
 		           backgroundColorStart = Color.FromArgb(219,237,253);
 		           backgroundColorEnd = Color.FromArgb(196,224,252);                
-		           borderColor = new Pen(Color.FromArgb(86,157,229));
+		           borderColor.Color = Color.FromArgb(86,157,229);
 		       }
 		       // The gradient spans the visible clip bounds, so a partial repaint gets the full
 		       // start-to-end blend within the clipped area alone.
@@ -72,6 +72,9 @@ namespace すきごせ
 		       e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 		       e.Graphics.DrawString(btn.Text,btn.Font, brush, btn.ClientRectangle,strFormat);
 		       brush.Dispose();
+		       strFormat.Dispose();
+		       linGrBrush.Dispose();
+		       borderColor.Dispose();
 		     
 		       // optional Image 
 		       if (this.Image != null)

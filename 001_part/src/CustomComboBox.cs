@@ -31,7 +31,7 @@ namespace すきごせ
                 Color c2 = Color.FromArgb(196, 224, 252);
                 // The gradient spans the visible clip area, not the row, so the blue shading
                 // follows the list's height.
-                LinearGradientBrush gb = new LinearGradientBrush(e.Graphics.VisibleClipBounds, c1, c2, LinearGradientMode.Vertical);
+                using LinearGradientBrush gb = new LinearGradientBrush(e.Graphics.VisibleClipBounds, c1, c2, LinearGradientMode.Vertical);
                 e.Graphics.FillRectangle(gb, e.Bounds);
             }
 
@@ -43,7 +43,8 @@ namespace すきごせ
             // Index is -1 when there is no item to draw, so only the background is painted then.
             if (e.Index != -1)
             {
-                e.Graphics.DrawString(Items[e.Index].ToString(), new Font("MS UI Gothic", 9 ,FontStyle.Regular), Brushes.Black, new PointF(e.Bounds.X + 3, e.Bounds.Y));
+                using Font font = new Font("MS UI Gothic", 9 ,FontStyle.Regular);
+                e.Graphics.DrawString(Items[e.Index].ToString(), font, Brushes.Black, new PointF(e.Bounds.X + 3, e.Bounds.Y));
             }
             this.Invalidate();
         }
@@ -56,17 +57,18 @@ namespace すきごせ
 
             Color c1 = Color.FromArgb(235, 235, 235);
             Color c2 = Color.FromArgb(235, 235, 235);
-            Pen p1 = new Pen(Color.FromArgb(185, 185, 185));
+            using Pen p1 = new Pen(Color.FromArgb(185, 185, 185));
 
-            LinearGradientBrush gb = new LinearGradientBrush(e.Graphics.VisibleClipBounds, c1, c2, LinearGradientMode.Vertical);
+            using LinearGradientBrush gb = new LinearGradientBrush(e.Graphics.VisibleClipBounds, c1, c2, LinearGradientMode.Vertical);
             e.Graphics.FillRectangle(gb, new Rectangle(0, 0, combo.Width, combo.Height));
             e.Graphics.DrawRectangle(p1, new Rectangle(0, 0, combo.Width - 1, combo.Height - 1));
 
             // The arrow is placed from the bottom-right corner, 14 px left and 15 px up, so it
             // moves with resizing.
-            e.Graphics.DrawString("▼", new Font("メイリオ", 7, FontStyle.Regular, GraphicsUnit.Pixel), Brushes.Black, new Point(combo.Width - 14, combo.Height - 15));
+            using Font arrowFont = new Font("メイリオ", 7, FontStyle.Regular, GraphicsUnit.Pixel);
+            e.Graphics.DrawString("▼", arrowFont, Brushes.Black, new Point(combo.Width - 14, combo.Height - 15));
 
-            StringFormat sf = new StringFormat();
+            using StringFormat sf = new StringFormat();
             sf.Trimming = StringTrimming.Word;
             // The text box is 16 px narrower than the control to leave room for the arrow.
             e.Graphics.DrawString(combo.Text, combo.Font, Brushes.Black, new RectangleF(3, 4, this.Width - 16, combo.Font.Size + 2), sf);

@@ -26,7 +26,7 @@ namespace すきごせ
 		/// </summary>
 		public void Serializable(string par1)
 		{
-			BinaryWriter bw=new BinaryWriter(new FileStream(par1, FileMode.Create));
+			using BinaryWriter bw=new BinaryWriter(new FileStream(par1, FileMode.Create));
 			bw.Write("/^CHIWA");
 			for(int i=0;i<texts.Length;i++)
 			{
@@ -56,7 +56,7 @@ namespace すきごせ
 		/// </summary>
 		public static SukigoseProject FromFile(string par1,int par2,int par3)
 		{
-			BinaryReader br=new BinaryReader( new FileStream(par1, FileMode.Open));
+			using BinaryReader br=new BinaryReader( new FileStream(par1, FileMode.Open));
 			string par=br.ReadString();
 			Console.WriteLine(par);
 			// An unknown marker closes the stream before throwing.

@@ -39,6 +39,7 @@ namespace すきごせ
                 optionPane = new Hashtable();
                 StreamReader stream = new StreamReader(par1);
                 String text = stream.ReadToEnd();
+                stream.Close();
                 // Windows line ends are normalised so that no field keeps a trailing '\r'.
                 text = text.Replace("\r\n", "\n");
                 foreach (String l in text.Split('\n'))

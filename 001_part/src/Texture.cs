@@ -15,6 +15,7 @@ namespace すきごせ
         {
             texturePath = Image.FromFile(path);
             init();
+            texturePath.Dispose();
         }
 
         public Texture(Image path)
@@ -28,7 +29,7 @@ namespace すきごせ
         /// </summary>
         private void init()
         {
-            Bitmap bitmap = new Bitmap(texturePath);
+            using Bitmap bitmap = new Bitmap(texturePath);
 
             BitmapData bitmapData = bitmap.LockBits(
                     new Rectangle(new Point(), bitmap.Size),
