@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 using すきごせ;
 
@@ -70,5 +72,17 @@ public class ModelTests
     public void ModelFileWithABadNumberIsRefused()
     {
         Assert.Throws<IOException>(() => MainForm.LoadModel(ModelFile("head,8,x,8,0,0,0,-4,-8,-4,0,0\n")));
+
+        // The window reports a file with a bad amplitude too and keeps its model; the timer closes
+        // the report.
+        string models = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "models");
+        Directory.CreateDirectory(models);
+        File.WriteAllText(Path.Combine(models, "t_badamp.txt"), "head,8,8,8,0,0,0,-4,-8,-4,0,0\n$nod1,head,x\n");
+        MainForm form = new MainForm();
+        Timer timer = new Timer { Interval = 200, Enabled = true };
+        timer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f != form) f.Close(); };
+        form.GetSelectModel.SelectedItem = "t_badamp.txt";
+        timer.Dispose();
+        Assert.Equal("Default", form.GetSelectModel.Text);
     }
 }

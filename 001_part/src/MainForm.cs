@@ -344,7 +344,7 @@ namespace すきごせ
                 model = modelBox.SelectedIndex == 0 ? new ModelBiped() : LoadModel(Path.Combine(Dir, "models", name));
                 modelName = name;
             }
-            catch (IOException)
+            catch (Exception ex) when (ex is IOException || ex is FormatException || ex is OverflowException || ex is ArgumentException)
             {
                 MessageBox.Show("モデルを読み込めません: " + name, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 modelBox.SelectedItem = modelName;
