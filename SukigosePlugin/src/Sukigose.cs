@@ -10,7 +10,7 @@ namespace SukigosePlugin
 		/// <summary>
 		/// The control is passed by ref, so the host can assign the caller's variable.
 		/// </summary>
-		void GetControl( SukigoseGraphics par1, ref Control par2 );
+		void GetControl( SukigoseGraphics layer, ref Control control );
 		Form GetForm { get; }
 		ListBox GetSelectAccessories { get; }
 		ComboBox GetSelectModel { get; }

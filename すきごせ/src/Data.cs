@@ -15,8 +15,8 @@ namespace すきごせ
 		public ListBox acs;
 		public ListBox order;
 		public string type;
-		public SukigoseProject(string[] par1,ListBox l,string par,int[] par2,ListBox par3){
-			this.texts=par1;this.values=par2;acs=l;type=par;order=par3;
+		public SukigoseProject(string[] texts,ListBox acs,string type,int[] values,ListBox order){
+			this.texts=texts;this.values=values;this.acs=acs;this.type=type;this.order=order;
 		
 		}
 		/// <summary>
@@ -24,9 +24,9 @@ namespace すきごせ
 		/// one byte, the order names, the type, then a closing string. FromFile must read back in
 		/// this same order.
 		/// </summary>
-		public void Serializable(string par1)
+		public void Serializable(string path)
 		{
-			using BinaryWriter bw=new BinaryWriter(new FileStream(par1, FileMode.Create));
+			using BinaryWriter bw=new BinaryWriter(new FileStream(path, FileMode.Create));
 			bw.Write("/^CHIWA");
 			for(int i=0;i<texts.Length;i++)
 			{
@@ -51,24 +51,24 @@ namespace すきごせ
 			bw.Close();
 		}
 		/// <summary>
-		/// par2 and par3 are the text and value counts. The file does not store them, so they must
-		/// match the counts used when saving.
+		/// The file does not store the text and value counts, so textCount and valueCount must match
+		/// the counts used when saving.
 		/// </summary>
-		public static SukigoseProject FromFile(string par1,int par2,int par3)
+		public static SukigoseProject FromFile(string path,int textCount,int valueCount)
 		{
-			using BinaryReader br=new BinaryReader( new FileStream(par1, FileMode.Open));
-			string par=br.ReadString();
-			Console.WriteLine(par);
+			using BinaryReader br=new BinaryReader( new FileStream(path, FileMode.Open));
+			string marker=br.ReadString();
+			Console.WriteLine(marker);
 			// An unknown marker closes the stream before throwing.
-			if(!par.Equals ("NSI")&&!par.Equals ("92NSI2")&&!par.Equals ("/^CHIWA"))
+			if(!marker.Equals ("NSI")&&!marker.Equals ("92NSI2")&&!marker.Equals ("/^CHIWA"))
 			{
 				br.Close();
 				throw new FormatException();
 			}
-			if(par.Equals ("/^CHIWA"))
+			if(marker.Equals ("/^CHIWA"))
 			{
-				string[] texts=new string[par2];
-				for(int i=0;i<par2;i++)
+				string[] texts=new string[textCount];
+				for(int i=0;i<textCount;i++)
 				{
 					texts[i]=br.ReadString ();
 				}
@@ -78,7 +78,7 @@ namespace すきごせ
 				{
 					acsname[i]=br.ReadString ();
 				}
-				int[] values=new int[par3];
+				int[] values=new int[valueCount];
 				for(int i=0;i<values.Length ;i++)
 				{
 					values[i]=br.ReadByte ();
@@ -98,10 +98,10 @@ namespace すきごせ
 				return new SukigoseProject(texts,acs,type,values,order
 				                           );
 			}
-			if(par.Equals ("92NSI2"))
+			if(marker.Equals ("92NSI2"))
 			{
-				string[] texts=new string[par2];
-				for(int i=0;i<par2;i++)
+				string[] texts=new string[textCount];
+				for(int i=0;i<textCount;i++)
 				{
 					texts[i]=br.ReadString ();
 				}
@@ -111,7 +111,7 @@ namespace すきごせ
 				{
 					acsname[i]=br.ReadString ();
 				}
-				int[] values=new int[par3];
+				int[] values=new int[valueCount];
 				for(int i=0;i<values.Length ;i++)
 				{
 					values[i]=br.ReadByte ();
@@ -124,10 +124,10 @@ namespace すきごせ
 				br.Close ();
 				return new SukigoseProject(texts,acs,"Default",values,null);
 			}
-			if(par.Equals ("NSI"))
+			if(marker.Equals ("NSI"))
 			{
-				string[] texts=new string[par2];
-				for(int i=0;i<par2;i++)
+				string[] texts=new string[textCount];
+				for(int i=0;i<textCount;i++)
 				{
 					// Every ".png" in the name is removed, not just a trailing one.
 					texts[i]=br.ReadString ().Replace (".png","" );
@@ -139,7 +139,7 @@ namespace すきごせ
 					acsname[i]=br.ReadString ().Replace (".png","");
 
 				}
-				int[] values=new int[par3];
+				int[] values=new int[valueCount];
 				for(int i=0;i<values.Length ;i++)
 				{
 					values[i]=br.ReadByte ();

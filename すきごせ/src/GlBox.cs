@@ -35,11 +35,11 @@ namespace すきごせ
         }
 
         /// <summary>
-        /// par1 turns the skin texture on for this box, or off.
+        /// textured turns the skin texture on for this box, or off.
         /// </summary>
-        public void render(bool par1)
+        public void render(bool textured)
         {
-            if (par1) Gl.glEnable(Gl.GL_TEXTURE_RECTANGLE_ARB); else Gl.glDisable(Gl.GL_TEXTURE_RECTANGLE_ARB);
+            if (textured) Gl.glEnable(Gl.GL_TEXTURE_RECTANGLE_ARB); else Gl.glDisable(Gl.GL_TEXTURE_RECTANGLE_ARB);
             Gl.glPushMatrix();
             Gl.glTranslated(x, y, z);
             Gl.glRotated(angleZ, 0, 0, 1);

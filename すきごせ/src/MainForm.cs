@@ -102,9 +102,9 @@ namespace すきごせ
             get { Version v = GetType().Assembly.GetName().Version; return v.Major * 100 + v.Minor; }
         }
 
-        public void GetControl(SukigoseGraphics par1, ref Control par2)
+        public void GetControl(SukigoseGraphics layer, ref Control control)
         {
-            par2 = par1 == SukigoseGraphics.Accessories ? accessoryBox : layerBoxes[Array.IndexOf(LayerNames, par1.ToString())];
+            control = layer == SukigoseGraphics.Accessories ? accessoryBox : layerBoxes[Array.IndexOf(LayerNames, layer.ToString())];
         }
 
         public Form GetForm

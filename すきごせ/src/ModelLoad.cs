@@ -19,17 +19,17 @@ namespace すきごせ
         private Hashtable optionPane;
 
 
-        public ModelLoad(String par1)
+        public ModelLoad(String path)
         {
-            read(par1);
+            read(path);
         }
 
         /// <summary>
         /// Lines are chosen by field count. Any other count, including blank lines, is ignored.
         /// </summary>
-        private void read(String par1)
+        private void read(String path)
         {
-            if (File.Exists(par1))
+            if (File.Exists(path))
             {
                 boxList = new List<GlBox>();
                 nameTable = new List<string>();
@@ -37,7 +37,7 @@ namespace すきごせ
                 rotateAngle = new Hashtable();
                 defaultAngle = new Hashtable();
                 optionPane = new Hashtable();
-                StreamReader stream = new StreamReader(par1);
+                StreamReader stream = new StreamReader(path);
                 String text = stream.ReadToEnd();
                 stream.Close();
                 // Windows line ends are normalised so that no field keeps a trailing '\r'.

@@ -9,11 +9,11 @@ namespace すきごせ
         public double angleY;
         public double angleZ;
 
-        public Vector3(double par1, double par2, double par3)
+        public Vector3(double x, double y, double z)
         {
-            angleX = par1;
-            angleY = par2;
-            angleZ = par3;
+            angleX = x;
+            angleY = y;
+            angleZ = z;
         }
     }
 }
