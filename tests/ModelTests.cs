@@ -59,7 +59,7 @@ public class ModelTests
         Assert.Equal(0, model.boxs[2].angleX);
 
         model.motionMode = 0;
-        model.result();
+        model.reset();
         Assert.Equal(new double[] { 0, 0, 30 }, new[] { model.boxs[1].angleX, model.boxs[1].angleY, model.boxs[1].angleZ });
         Assert.Equal(0, model.boxs[0].angleX);
 

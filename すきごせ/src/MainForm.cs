@@ -375,7 +375,7 @@ namespace すきごせ
             else
             {
                 ((ModelCustom)model).motionMode = mode;
-                if (mode == 0) ((ModelCustom)model).result();
+                if (mode == 0) ((ModelCustom)model).reset();
             }
             timer.Enabled = mode > 0;
             glControl.Invalidate();

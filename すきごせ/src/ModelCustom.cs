@@ -56,7 +56,7 @@ namespace すきごせ
         /// <summary>
         /// Resets every box to its default angle from the model file, or to zero if it has none.
         /// </summary>
-        public void result()
+        public void reset()
         {
            for(int i=0;i<boxs.Count;i++)
             {

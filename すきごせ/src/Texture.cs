@@ -8,19 +8,19 @@ namespace すきごせ
 {
     public class Texture
     {
-        private Image texturePath;
+        private Image image;
         public UInt32[] name;
 
         public Texture(String path)
         {
-            texturePath = Image.FromFile(path);
+            image = Image.FromFile(path);
             init();
-            texturePath.Dispose();
+            image.Dispose();
         }
 
-        public Texture(Image path)
+        public Texture(Image image)
         {
-            texturePath = path;
+            this.image = image;
             init();
         }
 
@@ -29,7 +29,7 @@ namespace すきごせ
         /// </summary>
         private void init()
         {
-            using Bitmap bitmap = new Bitmap(texturePath);
+            using Bitmap bitmap = new Bitmap(image);
 
             BitmapData bitmapData = bitmap.LockBits(
                     new Rectangle(new Point(), bitmap.Size),
