@@ -26,10 +26,8 @@ namespace RandomColor
         {
             Random r = new Random();
 
-            // The first entry is default(SukigoseColor), so nine slots are set including the
-            // enum's zero value.
             SukigoseColor[] colors=new SukigoseColor[] { 
-                default(SukigoseColor),
+                SukigoseColor.EyeR,
                 SukigoseColor.EyeG,
                 SukigoseColor.EyeB,
                 SukigoseColor.HairR,

@@ -26,7 +26,6 @@ namespace すきごせ
 		       // The base paint runs first and everything below draws over it, so the stock button
 		       // look is fully covered.
 		       base.OnPaint(e);
-		       Button btn = this;
 		       Color backgroundColorStart = Color.FromArgb(221,221,221);
 		       Color backgroundColorEnd = Color.FromArgb(221,221,221);
 		       Pen borderColor = new Pen(Color.FromArgb(112,112,112));
@@ -54,9 +53,9 @@ namespace すきごせ
 		                LinearGradientMode.Vertical);
 		       
 		       /* button background */
-		       e.Graphics.FillRectangle(linGrBrush, new Rectangle(new System.Drawing.Point(0,0), btn.Size));
+		       e.Graphics.FillRectangle(linGrBrush, new Rectangle(new System.Drawing.Point(0,0), this.Size));
 		       /* draw a border */
-		       e.Graphics.DrawRectangle(borderColor, new Rectangle(0, 0, btn.Width-1, btn.Height - 1)); 
+		       e.Graphics.DrawRectangle(borderColor, new Rectangle(0, 0, this.Width-1, this.Height - 1)); 
 		       
 		       StringFormat strFormat = new StringFormat();
 		       strFormat.Alignment = StringAlignment.Center;
@@ -64,13 +63,13 @@ namespace すきごせ
 		       // Show makes an ampersand in Text underline the next character instead of appearing
 		       // literally.
 		       strFormat.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
-		       Brush brush = new SolidBrush(btn.ForeColor);
+		       Brush brush = new SolidBrush(this.ForeColor);
 		       
 		       
 		       // Anti-aliasing is set only before the caption, so the fill and border above are
 		       // drawn without it.
 		       e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
-		       e.Graphics.DrawString(btn.Text,btn.Font, brush, btn.ClientRectangle,strFormat);
+		       e.Graphics.DrawString(this.Text,this.Font, brush, this.ClientRectangle,strFormat);
 		       brush.Dispose();
 		       strFormat.Dispose();
 		       linGrBrush.Dispose();

@@ -53,25 +53,23 @@ namespace すきごせ
         {
             base.OnPaint(e);
 
-            var combo = this;
-
             Color c1 = Color.FromArgb(235, 235, 235);
             Color c2 = Color.FromArgb(235, 235, 235);
             using Pen p1 = new Pen(Color.FromArgb(185, 185, 185));
 
             using LinearGradientBrush gb = new LinearGradientBrush(e.Graphics.VisibleClipBounds, c1, c2, LinearGradientMode.Vertical);
-            e.Graphics.FillRectangle(gb, new Rectangle(0, 0, combo.Width, combo.Height));
-            e.Graphics.DrawRectangle(p1, new Rectangle(0, 0, combo.Width - 1, combo.Height - 1));
+            e.Graphics.FillRectangle(gb, new Rectangle(0, 0, this.Width, this.Height));
+            e.Graphics.DrawRectangle(p1, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
 
             // The arrow is placed from the bottom-right corner, 14 px left and 15 px up, so it
             // moves with resizing.
             using Font arrowFont = new Font("メイリオ", 7, FontStyle.Regular, GraphicsUnit.Pixel);
-            e.Graphics.DrawString("▼", arrowFont, Brushes.Black, new Point(combo.Width - 14, combo.Height - 15));
+            e.Graphics.DrawString("▼", arrowFont, Brushes.Black, new Point(this.Width - 14, this.Height - 15));
 
             using StringFormat sf = new StringFormat();
             sf.Trimming = StringTrimming.Word;
             // The text box is 16 px narrower than the control to leave room for the arrow.
-            e.Graphics.DrawString(combo.Text, combo.Font, Brushes.Black, new RectangleF(3, 4, this.Width - 16, combo.Font.Size + 2), sf);
+            e.Graphics.DrawString(this.Text, this.Font, Brushes.Black, new RectangleF(3, 4, this.Width - 16, this.Font.Size + 2), sf);
         }
     }
 }
