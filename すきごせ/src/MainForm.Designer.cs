@@ -40,8 +40,8 @@ namespace すきごせ
                 new ToolStripMenuItem("スキンをPNGで保存(&E)...", null, this.saveSkinMenuItem_Click)));
             this.menuStrip.Items.Add(this.pluginMenu);
             // レイヤー
-            this.layerBoxes = new CustomComboBox[6];
-            for (int i = 0; i < 6; i++)
+            this.layerBoxes = new CustomComboBox[LayerNames.Length];
+            for (int i = 0; i < this.layerBoxes.Length; i++)
             {
                 this.AddLabel(LayerLabels[i], 10, 38 + 28 * i);
                 this.layerBoxes[i] = new CustomComboBox { Location = new Point(70, 35 + 28 * i), Size = new Size(150, 22), Sorted = true };
@@ -66,7 +66,7 @@ namespace すきごせ
             // 色
             this.colorBars = new CustomTrackBar[9];
             this.colorButtons = new ColorSelectButton[3];
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < this.colorBars.Length; i++)
             {
                 if (i % 3 == 0)
                 {

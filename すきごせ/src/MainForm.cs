@@ -37,7 +37,7 @@ namespace すきごせ
         public MainForm()
         {
             InitializeComponent();
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < layerBoxes.Length; i++)
             {
                 FillParts(layerBoxes[i], LayerNames[i]);
             }
@@ -241,10 +241,10 @@ namespace すきごせ
 
         public void SaveProject(string path)
         {
-            string[] texts = new string[6];
-            int[] values = new int[9];
-            for (int i = 0; i < 6; i++) texts[i] = layerBoxes[i].Text;
-            for (int i = 0; i < 9; i++) values[i] = colorBars[i].Value;
+            string[] texts = new string[layerBoxes.Length];
+            int[] values = new int[colorBars.Length];
+            for (int i = 0; i < layerBoxes.Length; i++) texts[i] = layerBoxes[i].Text;
+            for (int i = 0; i < colorBars.Length; i++) values[i] = colorBars[i].Value;
             new SukigoseProject(texts, accessoryList, modelBox.Text, values, orderList).Serializable(path);
         }
 
@@ -253,17 +253,17 @@ namespace すきごせ
             SukigoseProject project;
             try
             {
-                project = SukigoseProject.FromFile(path, 6, 9);
+                project = SukigoseProject.FromFile(path, layerBoxes.Length, colorBars.Length);
             }
             catch (Exception ex) when (ex is FormatException || ex is IOException)
             {
                 MessageBox.Show("プロジェクトを開けません: " + path, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            for (int i = 0; i < 6; i++) layerBoxes[i].Text = project.texts[i];
+            for (int i = 0; i < layerBoxes.Length; i++) layerBoxes[i].Text = project.texts[i];
             accessoryList.Items.Clear();
             foreach (object item in project.acs.Items) accessoryList.Items.Add(item);
-            for (int i = 0; i < 9; i++) colorBars[i].Value = project.values[i];
+            for (int i = 0; i < colorBars.Length; i++) colorBars[i].Value = project.values[i];
             modelBox.SelectedItem = project.type;
             if (project.order != null)
             {
